@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5 to 8 and 10 to 12.</summary>
+/// <summary>Jobs 5 to 12.</summary>
 public class scene_tests : scene
 {
 	[Fact]
@@ -120,6 +120,47 @@ public class scene_tests : scene
 		make<remote_more_games_global>("remote");
 		frames(2);
 		Assert.Equal("earlier", links.more_games_link1);
+	}
+
+	enemy_health enemy(string tag, float x, float y, float z)
+	{
+		var e = make<enemy_health>(tag, tag: tag);
+		e.transform.position = new Vector3(x, y, z);
+		e.gameObject.AddComponent<Rigidbody>();
+		return e;
+	}
+
+	[Fact]
+	public void a_shot_barrel_kills_near_soldiers_hurts_far_ones_sets_off_near_barrels_shakes_and_sounds()
+	{
+		var camera = make<EZCameraShake.CameraShaker>("camera");
+		var sound = make<AudioSource>("sound", tag: "interactive_sound");
+		sound.gameObject.AddComponent<sound_manager>().barrel_sound = sound;
+		var effect = new GameObject("effect");
+		Func<string, on_barrel_explode1> barrel = name => make<on_barrel_explode1>(name, b => b.destroy_prefab = effect, "explosion_barrel");
+		var shot = barrel("shot");
+		var near_barrel = barrel("near");
+		near_barrel.transform.position = new Vector3(0, 0, 6);
+		var near = enemy("enemy_soldier", 0, 3, 0);
+		var far = enemy("enemy_soldier", 0, -14, 0);
+		var outside = enemy("enemy_soldier", 20, 0, 0);
+		var other = enemy("Enemy", 0, 0, -3);
+
+		shot.explode_barrel();
+		Assert.Single(GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "effect(Clone)"));
+		Assert.False(near.is_dead);
+		frames(1);
+		Assert.True(near.is_dead && near.GetComponent<Rigidbody>().useGravity);
+		Assert.Equal(new[] { 50f, 100f, -1400f }, new[] { far.health, outside.health, other.health });
+		Assert.False(shot);
+		Assert.True(near_barrel);
+		Assert.True(sound.isPlaying);
+		frames(1);
+		Assert.False(near_barrel);
+		Assert.Equal(-1450f, other.health);
+		Assert.NotEqual(0, camera.transform.position.magnitude);
+		frames(60);
+		Assert.Equal(0, camera.transform.position.magnitude, 3);
 	}
 
 	[Fact]

@@ -7,6 +7,7 @@ using Xunit;
 public class weapon_screen_tests : scene
 {
 	readonly Text coins_label;
+	readonly AudioSource click;
 	readonly GameObject[] guns, blips, panels;
 	readonly GameObject nec;
 	GameObject level_selection => panels[0];
@@ -20,9 +21,13 @@ public class weapon_screen_tests : scene
 		panels = objects(3);
 		nec = new GameObject("not enough coins") { tag = "nec" };
 		nec.SetActive(false);
+		nec.AddComponent<not_enough_coins>();
+		loading.AddComponent<loading_screen>();
 		coins_label = text();
 		coins_label.gameObject.AddComponent<show_values>();
-		make<Camera>("camera", tag: "MainCamera");
+		click = make<AudioSource>("camera", tag: "MainCamera");
+		click.gameObject.AddComponent<Camera>();
+		click.gameObject.AddComponent<sound_manager>().click_sound = click;
 	}
 
 	weapon_selection open(int saved_weapon, int coins)
@@ -92,20 +97,33 @@ public class weapon_screen_tests : scene
 		Assert.Equal(100, PlayerPrefs.GetInt("total_coins"));
 		Assert.True(nec.activeSelf);
 		Assert.False(screen.gameObject.activeSelf);
+		Assert.True(click.isPlaying);
+
+		nec.GetComponent<not_enough_coins>().close_pressed();
+		Assert.False(nec.activeSelf);
+		Assert.True(screen.gameObject.activeSelf);
 	}
 
 	[Fact]
-	public void next_hands_the_weapon_to_game_data_and_opens_loading_and_back_opens_level_selection()
+	public void next_hands_the_weapon_to_game_data_and_loads_the_assault_and_back_opens_level_selection()
 	{
 		PlayerPrefs.SetInt("weapon_2_clipsize", 3);
 		PlayerPrefs.SetInt("weapon_2_damage", 2);
 		PlayerPrefs.SetInt("weapon_2_zoom", 1);
+		Application.platform = RuntimePlatform.Android;
+		make<remote_more_games_global>("remote");
+		frames(2);
+		links.more_games_link1 = "earlier";
 		var screen = open(2, 0);
 		screen.next_pressed();
+		frames(1);
 
 		Assert.Equal(new[] { 2, 3, 2, 1 }, new[] { game_data.Instance.get_ist_weapon_no(), game_data.Instance.ist_clip_size, game_data.Instance.ist_damage, game_data.Instance.zoom });
 		Assert.True(loading.activeSelf);
 		Assert.False(screen.gameObject.activeSelf);
+		Assert.Equal("assult_scene", UnityEngine.SceneManagement.SceneManager.loaded_scene);
+		Assert.StartsWith("https://play.google.com/store/apps/details?id=com.example.promo", links.more_games_link1);
+		Assert.True(click.isPlaying);
 
 		screen.gameObject.SetActive(true);
 		screen.back_pressed();
@@ -162,5 +180,9 @@ public class weapon_screen_tests : scene
 		Assert.Equal(99, PlayerPrefs.GetInt("total_coins"));
 		Assert.True(nec.activeSelf);
 		Assert.False(upgrade_panel.activeSelf);
+
+		nec.GetComponent<not_enough_coins>().close_pressed();
+		Assert.False(nec.activeSelf);
+		Assert.True(upgrade_panel.activeSelf);
 	}
 }
