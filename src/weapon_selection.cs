@@ -40,7 +40,7 @@ public class weapon_selection : MonoBehaviour
         for (int i = 1; i < guns.Length; i++)
         {
 
-			if (i == current_weapon) {
+			if (i == current_weapon || (i == 1 && current_weapon >= guns.Length)) {
 
                 if (current_weapon < guns.Length)
                 {
@@ -65,12 +65,12 @@ public class weapon_selection : MonoBehaviour
 
         this.current_weapon = current_weapon;
 
-        // A stored 0 shows entry 0 but saves weapon 1 as current.
+        // A stored 0 shows and saves weapon 1 as current.
         if (current_weapon == 0)
         {
-            guns[current_weapon].SetActive(true);
-            guns_activated_blip[current_weapon].SetActive(true);
             this.current_weapon = 1;
+            guns[this.current_weapon].SetActive(true);
+            guns_activated_blip[this.current_weapon].SetActive(true);
         }
         PlayerPrefs.SetInt("current_weapon", this.current_weapon);
     }

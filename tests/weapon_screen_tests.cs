@@ -64,11 +64,14 @@ public class weapon_screen_tests : scene
 	}
 
 	[Fact]
-	public void an_unset_weapon_shows_entry_0_and_is_saved_as_weapon_1()
+	public void an_unset_weapon_shows_and_saves_weapon_1_and_browses_from_it()
 	{
-		open(0, 0);
-		Assert.Equal(0, shown_weapon());
+		var screen = open(0, 0);
+		Assert.Equal(1, shown_weapon());
 		Assert.Equal(1, PlayerPrefs.GetInt("current_weapon"));
+
+		screen.prev_weapon_btn_click();
+		Assert.Equal(3, shown_weapon());
 	}
 
 	[Fact]
