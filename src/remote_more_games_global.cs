@@ -218,7 +218,7 @@ public class remote_more_games_global : MonoBehaviour {
 	void MoreApps()
 	{
 		WWW www = new WWW(serverUrl);
-		StartCoroutine(WaitForRequest(www));
+		StartCoroutine("WaitForRequest", www);
 	}
 
 	IEnumerator WaitForRequest(WWW www)

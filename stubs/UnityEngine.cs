@@ -180,10 +180,11 @@ namespace UnityEngine
 		/// <summary>Runs the coroutine to its first yield at once; the host resumes it on later frames.</summary>
 		public void StartCoroutine(IEnumerator routine) => Host.step(new Host.routine { owner = this, steps = routine });
 
-		/// <summary>As the engine's, this stops only coroutines started by name, and no script starts one so.</summary>
-		public void StopCoroutine(string methodName)
-		{
-		}
+		/// <summary>Starts the named coroutine method with its one argument, so that StopCoroutine can stop it.</summary>
+		public void StartCoroutine(string methodName, object value) => Host.step(new Host.routine { owner = this, name = methodName, steps = (IEnumerator) GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, new[] { value }) });
+
+		/// <summary>As the engine's, this stops only coroutines started by name.</summary>
+		public void StopCoroutine(string methodName) => Host.stop(this, methodName);
 	}
 
 	/// <summary>The engine's part: lifecycle calls, coroutines and the frame loop.</summary>
@@ -192,6 +193,7 @@ namespace UnityEngine
 		internal class routine
 		{
 			public Component owner;
+			public string name;
 			public IEnumerator steps;
 			public int frame;
 			public float wake;
@@ -247,6 +249,8 @@ namespace UnityEngine
 			}
 			invoke(c, "OnEnable", null);
 		}
+
+		internal static void stop(Component owner, string name) => routines.RemoveAll(r => r.owner == owner && r.name == name);
 
 		/// <summary>Runs a coroutine to its next yield; it ends with its object, or when deactivated.</summary>
 		internal static void step(routine r)
