@@ -41,9 +41,9 @@ public class on_barrel_explode1 : MonoBehaviour
         // Waiting one frame means each chained barrel strikes a frame after the barrel that set it
         // off.
         yield return null;
-        GameObject[] max_float_array = GameObject.FindGameObjectsWithTag("enemy_soldier");
+        GameObject[] soldiers = GameObject.FindGameObjectsWithTag("enemy_soldier");
 
-        foreach (GameObject g in max_float_array) {
+        foreach (GameObject g in soldiers) {
             if (g != null) {
                 float calc_distance = Vector3.Distance(g.transform.position, gameObject.transform.position);
                 // Under 7 units kills and 7 to under 15 deals 50 damage. "Enemy" objects below
@@ -60,18 +60,18 @@ public class on_barrel_explode1 : MonoBehaviour
         }
 
 
-        GameObject[] min_float_array = GameObject.FindGameObjectsWithTag("explosion_barrel");
+        GameObject[] barrels = GameObject.FindGameObjectsWithTag("explosion_barrel");
 
-        foreach (GameObject g in min_float_array) {
+        foreach (GameObject g in barrels) {
             if (g != null && (Vector3.Distance(g.transform.position, gameObject.transform.position) < min_explode_distance) && g != null) {
                 // Only barrels closer than 7 units are set off.
                 g.SendMessage("explode_barrel");
             }
         }
 
-        GameObject[] max_player_array = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
-        foreach (GameObject g in max_player_array) {
+        foreach (GameObject g in enemies) {
             if (g != null) {
                 float calc_distance = Vector3.Distance(g.transform.position, gameObject.transform.position);
                 if (calc_distance < min_explode_distance && g != null) {
