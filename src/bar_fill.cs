@@ -17,8 +17,7 @@ public class bar_fill : MonoBehaviour {
     /// </summary>
     void Awake()
     {
-        string wep = weapon_number.ToString();
-        weapon_name = "weapon_" + wep + "_" + inventory_name;
+        weapon_name = "weapon_" + weapon_number.ToString() + "_" + inventory_name;
 
         set_player_prefs();
     }
@@ -47,7 +46,7 @@ public class bar_fill : MonoBehaviour {
         int invent_no = PlayerPrefs.GetInt(weapon_name);
         game_data.Instance.ist_clip_size = invent_no;
         // Each level fills a fifth of the bar; level 3 gives 0.6 and the label shows "60".
-        bar_image.fillAmount = (float) invent_no * 0.2f;
+        bar_image.fillAmount = invent_no * 0.2f;
         percentage_text.text = (bar_image.fillAmount * 100).ToString();
 
         if (invent_no < final_value)

@@ -20,8 +20,7 @@ public class inventory : MonoBehaviour {
 
     void Awake()
     {
-        string wep = weapon_number.ToString();
-        weapon_name = "weapon_" + wep + "_" + inventory_name;
+        weapon_name = "weapon_" + weapon_number.ToString() + "_" + inventory_name;
 
         set_player_prefs();
     }
@@ -52,7 +51,7 @@ public class inventory : MonoBehaviour {
     public void fill_bar()
     {
         int invent_no = PlayerPrefs.GetInt(weapon_name);
-        bar_image.fillAmount = (float) invent_no * 0.2f;
+        bar_image.fillAmount = invent_no * 0.2f;
         percentage_text.text = (bar_image.fillAmount * 100).ToString();
 
         if (invent_no < final_value)

@@ -236,8 +236,7 @@ public class remote_more_games_global : MonoBehaviour {
 			// On other platforms nothing is requested and serverUrl stays empty.
 			if (Application.platform == RuntimePlatform.Android) {
 				int random = UnityEngine.Random.Range (1, 4);
-				string appendString = account_string + random.ToString () + ".html";
-				serverUrl = appendString;
+				serverUrl = account_string + random.ToString () + ".html";
 				StopCoroutine ("WaitForRequest");
 				MoreApps ();
 			}
