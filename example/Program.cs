@@ -1,5 +1,5 @@
 // The start: does the engine's part for the game's scripts. It builds one scene, sets the fields as the
-// inspector would, runs frames, presses what a player presses and prints what each job did.
+// inspector would, runs frames, presses what a player presses and prints what each script did.
 // Usage: dotnet run --project example [android|ios]
 using System;
 using System.Collections.Generic;
@@ -118,29 +118,29 @@ static class Program
 		shown.ForEach(g => g.SetActive(true));
 		frames(0.1f);
 		Func<int> weapon = () => Array.FindLastIndex(weapons.guns, g => g.activeSelf);
-		Action<string> print = job => Console.WriteLine($"{job}: coins {coins.text}, weapon {weapon()}");
-		print("1. weapon screen");
+		Action<string> print = what => Console.WriteLine($"{what}: coins {coins.text}, weapon {weapon()}");
+		print("weapon screen");
 		weapons.next_weapon_btn_click(Math.Max(weapon(), 1) + 1);
-		print("1. next");
+		print("next");
 		weapons.prev_weapon_btn_click();
 		weapons.prev_weapon_btn_click();
-		print("1. previous twice");
+		print("previous twice");
 
 		weapons.next_weapon_btn_click(weapon() + 1);
 		weapons.buy_weapon(text("price", "100"));
-		print($"2. buy for 100 (not-enough-coins panel {(nec.activeSelf ? "open" : "closed")})");
+		print($"buy for 100 (not-enough-coins panel {(nec.activeSelf ? "open" : "closed")})");
 		if (nec.activeSelf)
 		{
 			nec.GetComponent<not_enough_coins>().close_pressed();
 		}
 
 		weapons.upgrade_weapon(1);
-		Console.WriteLine($"4. upgrade panel: damage {upgrade.percentage_text.text}%, price {upgrade.upgrade_price_text.text}; 5. clip size {stat.percentage_text.text}%, game_data clip size {game_data.Instance.ist_clip_size}");
+		Console.WriteLine($"upgrade panel: damage {upgrade.percentage_text.text}%, price {upgrade.upgrade_price_text.text}; clip size {stat.percentage_text.text}%, game_data clip size {game_data.Instance.ist_clip_size}");
 		if (upgrade.upgrade_btn.activeSelf)
 		{
 			upgrade.upgrade_pressed();
 		}
-		Console.WriteLine($"4. upgrade: damage level {PlayerPrefs.GetInt("weapon_1_damage")}, {upgrade.percentage_text.text}%, price {upgrade.upgrade_price_text.text}, not-enough-coins panel {(nec.activeSelf ? "open" : "closed")}, coins {coins.text}");
+		Console.WriteLine($"upgrade: damage level {PlayerPrefs.GetInt("weapon_1_damage")}, {upgrade.percentage_text.text}%, price {upgrade.upgrade_price_text.text}, not-enough-coins panel {(nec.activeSelf ? "open" : "closed")}, coins {coins.text}");
 		if (nec.activeSelf)
 		{
 			nec.GetComponent<not_enough_coins>().close_pressed();
@@ -151,30 +151,30 @@ static class Program
 		if (reward.gameObject.activeSelf)
 		{
 			reward.double_coins_pressed();
-			Console.WriteLine($"6. rewarded video: panel shows {reward.coins_text.text} coins, {PlayerPrefs.GetInt("total_coins")} coins now");
+			Console.WriteLine($"rewarded video: panel shows {reward.coins_text.text} coins, {PlayerPrefs.GetInt("total_coins")} coins now");
 			reward.panel_close_button();
 		}
-		Console.WriteLine($"6. reward button {(reward.gameObject.activeSelf ? "shown" : "hidden")}; 7. rate us {links.rate_us_link}, more games {links.more_games_link}; 8. more games 1 {links.more_games_link1}");
+		Console.WriteLine($"reward button {(reward.gameObject.activeSelf ? "shown" : "hidden")}; rate us {links.rate_us_link}, more games {links.more_games_link}; more games 1 {links.more_games_link1}");
 
 		barrels[0].explode_barrel();
 		frames(0.1f);
-		Console.WriteLine($"9. barrel shot: {string.Join(", ", enemies.Select(e => $"{e.gameObject.name} {(e.is_dead ? "dead" : e.health + " health")}"))}; barrels left {barrels.Count(b => b)}, camera at {camera.transform.position}, sound {(barrel_sound.isPlaying ? "played" : "silent")}");
+		Console.WriteLine($"barrel shot: {string.Join(", ", enemies.Select(e => $"{e.gameObject.name} {(e.is_dead ? "dead" : e.health + " health")}"))}; barrels left {barrels.Count(b => b)}, camera at {camera.transform.position}, sound {(barrel_sound.isPlaying ? "played" : "silent")}");
 		frames(1.5f);
-		Console.WriteLine($"9. camera back at {camera.transform.position}");
+		Console.WriteLine($"camera back at {camera.transform.position}");
 
 		weapons.back_pressed();
-		Console.WriteLine($"3. back: level selection {(level_selection.activeSelf ? "shown" : "hidden")}, click {(click.isPlaying ? "played" : "silent")}");
+		Console.WriteLine($"back: level selection {(level_selection.activeSelf ? "shown" : "hidden")}, click {(click.isPlaying ? "played" : "silent")}");
 		screen.SetActive(true);
 		weapons.next_pressed();
 		frames(2.1f);
 		var bullets = GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name.StartsWith("bullet") && g.name.EndsWith("(Clone)"));
-		Console.WriteLine($"3. next: scene {SceneManager.loaded_scene} loaded; game_data weapon {game_data.Instance.get_ist_weapon_no()}, clip size {game_data.Instance.ist_clip_size}, damage {game_data.Instance.ist_damage}, zoom {game_data.Instance.zoom}; 8. more games 1 {links.more_games_link1}");
+		Console.WriteLine($"next: scene {SceneManager.loaded_scene} loaded; game_data weapon {game_data.Instance.get_ist_weapon_no()}, clip size {game_data.Instance.ist_clip_size}, damage {game_data.Instance.ist_damage}, zoom {game_data.Instance.zoom}; more games 1 {links.more_games_link1}");
 		bullet_anim.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = make("edge", "bullet_Collider"), otherCollider = own_collider });
-		Console.WriteLine($"10. loading screen: {bullets} bullets spawned, bullet animation {(bullet_anim ? "kept" : "removed")} on touching a bullet_Collider");
+		Console.WriteLine($"loading screen: {bullets} bullets spawned, bullet animation {(bullet_anim ? "kept" : "removed")} on touching a bullet_Collider");
 
-		Console.WriteLine($"11. tags: {string.Join(", ", level.GetComponentsInChildren<Transform>().Select(t => t.gameObject.name + " " + t.gameObject.tag))}");
-		Console.WriteLine($"12. arrow faces {arrow.transform.forward}");
+		Console.WriteLine($"tags: {string.Join(", ", level.GetComponentsInChildren<Transform>().Select(t => t.gameObject.name + " " + t.gameObject.tag))}");
+		Console.WriteLine($"arrow faces {arrow.transform.forward}");
 		arrow.disable_arrow();
-		Console.WriteLine($"12. arrow {(arrow.gameObject.activeSelf ? "shown" : "hidden")} after disable_arrow");
+		Console.WriteLine($"arrow {(arrow.gameObject.activeSelf ? "shown" : "hidden")} after disable_arrow");
 	}
 }

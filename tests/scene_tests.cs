@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5 to 12.</summary>
+/// <summary>The stat bar, rewarded video, store links, remote more-games link, barrel, loading-screen bullets, blocker tags and arrow.</summary>
 public class scene_tests : scene
 {
 	[Fact]

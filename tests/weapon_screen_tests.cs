@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 4: the weapon screen, buying, starting the assault and the upgrade panel.</summary>
+/// <summary>The weapon screen, buying, starting the assault and the upgrade panel.</summary>
 public class weapon_screen_tests : scene
 {
 	readonly Text coins_label;
