@@ -48,10 +48,10 @@ public class on_barrel_explode1 : MonoBehaviour
                 float calc_distance = Vector3.Distance(g.transform.position, gameObject.transform.position);
                 // Under 7 units kills and 7 to under 15 deals 50 damage. "Enemy" objects below
                 // take 1500 or 50 instead.
-                if (calc_distance < min_explode_distance && g != null) {
+                if (calc_distance < min_explode_distance) {
                     g.GetComponent<Rigidbody>().useGravity = true;
                     g.SendMessage("die_with_barrel_explosion");
-                } else if (calc_distance < max_explode_distance && g != null) {
+                } else if (calc_distance < max_explode_distance) {
                     g.SendMessage("damage_is", 50f);
                     g.SendMessage("start_shooting",SendMessageOptions.DontRequireReceiver);
 
@@ -63,7 +63,7 @@ public class on_barrel_explode1 : MonoBehaviour
         GameObject[] barrels = GameObject.FindGameObjectsWithTag("explosion_barrel");
 
         foreach (GameObject g in barrels) {
-            if (g != null && (Vector3.Distance(g.transform.position, gameObject.transform.position) < min_explode_distance) && g != null) {
+            if (g != null && Vector3.Distance(g.transform.position, gameObject.transform.position) < min_explode_distance) {
                 // Only barrels closer than 7 units are set off.
                 g.SendMessage("explode_barrel");
             }
@@ -74,9 +74,9 @@ public class on_barrel_explode1 : MonoBehaviour
         foreach (GameObject g in enemies) {
             if (g != null) {
                 float calc_distance = Vector3.Distance(g.transform.position, gameObject.transform.position);
-                if (calc_distance < min_explode_distance && g != null) {
+                if (calc_distance < min_explode_distance) {
                     g.SendMessage("damage_is", 1500);
-                } else if (calc_distance < max_explode_distance && g!=null) {
+                } else if (calc_distance < max_explode_distance) {
                     g.SendMessage("damage_is", 50);
                 }
             }
